@@ -69,6 +69,7 @@ public class PlayerMovement : MonoBehaviour
     {
         Isdead = false;
         MenuScript.gameOver = false;
+        MenuScript.menu.Ispause = false;
         FuelValue = 100f;
 		TimeCal = 60f;
         die.gameObject.SetActive(true);

@@ -23,4 +23,41 @@ static class Play
 		UnityEngine.Random.InitState (1);
 		Engine.Boot (Scenes.buildList);
 	}
+
+	// From the menu into Stage1: the mode's button, then for fuel and time the environment and level.
+	public static PlayerMovement Level (string mode, int level = 1, int patch = 0, params (string, int)[] prefs)
+	{
+		Start (prefs);
+		if (mode == "traffic")
+			StartGame.sg.ModeTraffic ();
+		else {
+			if (mode == "fuel")
+				StartGame.sg.ModeFuel ();
+			else
+				StartGame.sg.ModeTime ();
+			Engine.Frame ();
+			StartGame.sg.PatchSelection (patch);
+			StartGame.sg.LevelSelection (level);
+		}
+		Engine.Run (3.6f);
+		return PlayerMovement.pvm;
+	}
+
+	public static void Tilt (float x)
+	{
+		Input.acceleration = new Vector3 (x, 0, 0);
+	}
+
+	// Steers into the oncoming lane at x 4 and rides on until the crash.
+	public static void Crash ()
+	{
+		PlayerMovement.pvm.Accelerate ();
+		Engine.Run (2);
+		Tilt (0.5f);
+		while (PlayerMovement.pvm.transform.position.x < 3 && !PlayerMovement.Isdead)
+			Engine.Frame ();
+		Tilt (0);
+		for (int i = 0; i < 1000 && !PlayerMovement.Isdead; i++)
+			Engine.Frame ();
+	}
 }
