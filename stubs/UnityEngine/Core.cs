@@ -1,8 +1,7 @@
-// Stand-in for the Unity engine: objects, components, behaviours and the frame loop that runs them.
+// Stand-in for the Unity engine: objects, components and behaviours, with their Invoke and coroutines.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -106,7 +105,6 @@ namespace UnityEngine
 		public GameObject gameObject;
 
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } }
 
 		public T GetComponent<T> ()
 		{
