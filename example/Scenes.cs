@@ -222,7 +222,7 @@ public static class Scenes
 		menu.levelComplete = Panel ("levelComplete");
 
 		RewardScript reward = Add<RewardScript> ("Reward");
-		reward.coins = Add<Text> ("rewardStatus", reward.transform);
+		reward.coins = Add<Text> ("rewardCoins", reward.transform);
 		reward.maincamera = die;
 		reward.maincamera2 = camera2;
 		reward.oncrash = menu.oncrash.gameObject;

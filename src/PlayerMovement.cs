@@ -35,6 +35,7 @@ public class PlayerMovement : MonoBehaviour
     public Text Speed, ScoreToDisp, H_ScoreToDisp, Score;
 	Text Dist,time;
     public Image Fill;
+	Color fillColor;
 	public Slider slider;
 	public Image img;
 	public Text myspeed;
@@ -231,6 +232,7 @@ public class PlayerMovement : MonoBehaviour
         img.gameObject.SetActive(false);
 		Dist = DistText.GetComponent<Text> ();
 		time = TimeText.GetComponent<Text> ();
+		fillColor = Fill.color;
 
 		lightObj.SetActive(false);
 
@@ -290,6 +292,9 @@ public class PlayerMovement : MonoBehaviour
 					lowFuel.GetComponent<Animator> ().SetBool ("LowFuel", true);
 
 					Fill.color = Color.red;
+				} else {
+					lowFuel.GetComponent<Animator> ().SetBool ("LowFuel", false);
+					Fill.color = fillColor;
 				}
 
 				if (slider.value <= 0f && iscomplte == false) {
@@ -312,6 +317,7 @@ public class PlayerMovement : MonoBehaviour
 				if (TimeCal <= 0f && iscomplte == false) {
 					timeup.GetComponent<Animator> ().SetBool ("TimeUp", false);
 					die.gameObject.GetComponent<MenuScript> ().GameOver ();
+					Isdead = true;
 					// Moves the timer off zero so the test does not fire on the very next step.
 					TimeCal = 5f;
 
@@ -346,7 +352,7 @@ public class PlayerMovement : MonoBehaviour
 
 			time.text = TimeCal.ToString("F0");
 			Score.text = ScoreToCal.ToString("F0");
-			if (DisttoCal <= 0f) {
+			if (DisttoCal <= 0f && iscomplte == false) {
 				if (PlayerPrefs.GetString ("mode") == "time" || PlayerPrefs.GetString ("mode") == "fuel") {
 
 					// Progress only grows. Finishing level 3 saves 3, and the menu then unlocks

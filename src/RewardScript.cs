@@ -16,7 +16,7 @@ public class RewardScript : MonoBehaviour
 
     void Start()
    {
-        coins.text = "start call ho gya";
+        coins.text = PlayerPrefs.GetInt ("coins").ToString("F0");
     }
    
     /// <summary>
@@ -34,7 +34,7 @@ public class RewardScript : MonoBehaviour
         Rewarded_Panel_obj.SetActive(false);
         PLayerBike.GetComponent<PlayerMovement>().Reset();
 
-        coins.text = "Reward de diya";
+        coins.text = PlayerPrefs.GetInt ("coins").ToString("F0");
 
         // Camera audio is switched back on for the resumed run.
         maincamera.GetComponent<AudioSource>().enabled = true;

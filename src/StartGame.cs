@@ -85,14 +85,13 @@ public class StartGame : MonoBehaviour {
 
 		sg = this;
 		Time.timeScale = 1;
-		// Takes index as it stood before the reload below, so keep this order. On the first load
-		// index is still 0.
-		currentcar = index;
+		// The saved car is both the garage's index and the car used in game.
 		index = PlayerPrefs.GetInt ("carss");
+		currentcar = index;
 		cars [currentcar].SetActive (true);
 		// Inclusive bound: a saved "levels" of 3 unlocks children 0 to 3, and an unset key still
-		// unlocks child 0. Both panels need at least levels+1 children or GetChild throws.
-		for (int i = 0; i <= (PlayerPrefs.GetInt ("levels")); i++) {
+		// unlocks child 0. After the last level there is no next button, so it stops at the last child.
+		for (int i = 0; i <= (PlayerPrefs.GetInt ("levels")) && i < FuelLevel.transform.childCount && i < TimeLevel.transform.childCount; i++) {
 			FuelLevel.transform.GetChild (i).GetComponent<Button> ().interactable = true;
 
 			FuelLevel.transform.GetChild (i).GetComponent<Image> ().color = mycolor;

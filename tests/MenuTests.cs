@@ -39,6 +39,11 @@ public class MenuTests
 		Play.Start (("levels", 2));
 		for (int i = 3; i < 10; i++)
 			Assert.False (Unlocked (Menu.FuelLevel, i) || Unlocked (Menu.TimeLevel, i));
+
+		// After the last level, level 10, the menu still opens with all its levels and coins.
+		Play.Start (("levels", 10), ("coins", 5));
+		Assert.True (Unlocked (Menu.FuelLevel, 9) && Unlocked (Menu.TimeLevel, 9));
+		Assert.Equal ("5", Menu.coins.text);
 	}
 
 	// Job 2: the garage opens after 1.3 s the first time, browses, selects and goes back.
@@ -81,6 +86,13 @@ public class MenuTests
 		Menu.butons_strng ("next");
 		Assert.True (Menu.cars [1].activeSelf);
 		Assert.Equal (2, PlayerPrefs.GetInt ("carss"));
+
+		// The next start opens on the saved car, in the garage and in game.
+		Play.Start (("carss", 2), ("carss2", 1));
+		Assert.True (Menu.cars [2].activeSelf && !Menu.cars [0].activeSelf);
+		Assert.Equal (2, StartGame.currentcar);
+		Menu.butons_strng ("pervs");
+		Assert.True (Menu.cars [1].activeSelf && !Menu.cars [2].activeSelf && !Menu.cars [0].activeSelf);
 	}
 
 	// Job 3: the modes store their name and open their level panel; back goes back.

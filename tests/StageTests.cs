@@ -207,6 +207,10 @@ public class StageTests
 		Assert.False (Open (Menu.gameover));
 		Engine.Run (10);
 		Assert.True (Open (Menu.gameover));
+		// The run ends there: the bike stands, so the level cannot complete behind the game-over screen.
+		Vector3 at = pm.transform.position;
+		Engine.Run (1);
+		Assert.Equal (at, pm.transform.position);
 	}
 
 	// Job 15: the target distance completes the level, saves it, and next opens the menu's level panel.
@@ -216,7 +220,12 @@ public class StageTests
 		PlayerMovement pm = Play.Level ("fuel", 1);
 		Menu.buttons ("missionstatus");
 		pm.Accelerate ();
+		System.IO.StringWriter output = new System.IO.StringWriter ();
+		System.Console.SetOut (output);
 		Engine.Run (21);
+		System.Console.SetOut (new System.IO.StreamWriter (System.Console.OpenStandardOutput ()) { AutoFlush = true });
+		// The completion runs once, not again on every later step.
+		Assert.Single (System.Text.RegularExpressions.Regex.Matches (output.ToString (), "showCompleteApi True"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("levels"));
 		Assert.True (Menu.levelComplete.activeSelf);
 		Assert.False (Open (Menu.Gamecanvas) || pm.hrlbody.activeSelf || pm.GetComponent<BoxCollider> ().enabled);
