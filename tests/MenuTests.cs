@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -234,13 +233,9 @@ public class MenuTests
 		Menu.No ();
 		Assert.False (Menu.quitepanel.activeSelf);
 
-		StringWriter output = new StringWriter ();
-		System.Console.SetOut (output);
-		Menu.Rate ();
-		Menu.GameLink ();
-		System.Console.SetOut (new StreamWriter (System.Console.OpenStandardOutput ()) { AutoFlush = true });
-		Assert.Contains ("open https://play.google.com/store/apps/details?id=com.example.traffic.racer", output.ToString ());
-		Assert.Contains ("open https://play.google.com/store/apps/details?id=com.example.sky.racing", output.ToString ());
+		string output = Play.Printed (() => { Menu.Rate (); Menu.GameLink (); });
+		Assert.Contains ("open https://play.google.com/store/apps/details?id=com.example.traffic.racer", output);
+		Assert.Contains ("open https://play.google.com/store/apps/details?id=com.example.sky.racing", output);
 
 		Menu.Yes ();
 		Assert.True (Engine.quit);

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -41,6 +42,16 @@ static class Play
 		}
 		Engine.Run (3.6f);
 		return PlayerMovement.pvm;
+	}
+
+	// What the action prints, the scripts' prints and the ad stand-ins' lines among it.
+	public static string Printed (Action action)
+	{
+		StringWriter output = new StringWriter ();
+		Console.SetOut (output);
+		action ();
+		Console.SetOut (new StreamWriter (Console.OpenStandardOutput ()) { AutoFlush = true });
+		return output.ToString ();
 	}
 
 	public static void Tilt (float x)

@@ -220,12 +220,9 @@ public class StageTests
 		PlayerMovement pm = Play.Level ("fuel", 1);
 		Menu.buttons ("missionstatus");
 		pm.Accelerate ();
-		System.IO.StringWriter output = new System.IO.StringWriter ();
-		System.Console.SetOut (output);
-		Engine.Run (21);
-		System.Console.SetOut (new System.IO.StreamWriter (System.Console.OpenStandardOutput ()) { AutoFlush = true });
+		string output = Play.Printed (() => Engine.Run (21));
 		// The completion runs once, not again on every later step.
-		Assert.Single (System.Text.RegularExpressions.Regex.Matches (output.ToString (), "showCompleteApi True"));
+		Assert.Single (System.Text.RegularExpressions.Regex.Matches (output, "showCompleteApi True"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("levels"));
 		Assert.True (Menu.levelComplete.activeSelf);
 		Assert.False (Open (Menu.Gamecanvas) || pm.hrlbody.activeSelf || pm.GetComponent<BoxCollider> ().enabled);
