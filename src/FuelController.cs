@@ -29,10 +29,10 @@ public class FuelController : MonoBehaviour
 		// Example: last pickup at Z 50 with distances 10..20 gives a new Z between 60 and 70.
 		float objectPositionZ = lastObjectZ + Random.Range(objectsMinDistance, objectsMaxDistance);
 	
-		float randomZ =  Random.Range(objectsMinZ, objectsMaxZ);
+		float randomX =  Random.Range(objectsMinZ, objectsMaxZ);
 
 		// The random lateral offset goes into X. The Y height is fixed, and Z runs along the road.
-		obj.transform.position = new Vector3(randomZ, 0.15f, objectPositionZ);
+		obj.transform.position = new Vector3(randomX, 0.15f, objectPositionZ);
 	       		// Add the object to the list
 		objects.Add(obj);
 	}
@@ -47,7 +47,7 @@ public class FuelController : MonoBehaviour
 		float removeObjectsZ = playerZ - screenWidthInPoints;
 		
 		// Compute how far objects must reach before a new one is added
-		float addObjectsX = playerZ + screenWidthInPoints;
+		float addObjectsZ = playerZ + screenWidthInPoints;
 		
 		// The Z position of the farthest object
 		float farthestObjectZ = 0;
@@ -76,7 +76,7 @@ public class FuelController : MonoBehaviour
 			Destroy(obj);
 		}
 		// Add a new object if the level (or what is left of it) isn't long enough
-		if (farthestObjectZ < addObjectsX) {
+		if (farthestObjectZ < addObjectsZ) {
 			// At most one pickup is added per physics step, so a long empty stretch fills over
 			// several steps. With an empty list the farthest Z stays 0, so the first pickup is
 			// placed relative to Z 0.

@@ -7,7 +7,7 @@ public class GroundController : MonoBehaviour
 {
 
 	int Patch;
-	string str;
+	string textureName;
 	public GameObject Desert;
 	public GameObject Bridge;
 	public GameObject Grass;
@@ -26,17 +26,17 @@ public class GroundController : MonoBehaviour
 	public Terrain terrain ;
 
 	/// Adds a GameObject and sets its position
-	private void AddRoom(float farhtestRoomEndX) {
+	private void AddRoom(float farthestRoomEndZ) {
 		int roomIndex=UnityEngine.Random.Range(0,availableRooms.Length);
 	
 		// Instantiate the room of the selected patch
-		GameObject room = Instantiate(availableRooms[Patch]) as GameObject;
+		GameObject room = Instantiate(availableRooms[Patch]);
 
 		// Get the width of the floor
 		float roomWidth = room.transform.Find("floor").localScale.z;
 
 		// Place the room
-		float roomCenter = farhtestRoomEndX + roomWidth * 0.5f;
+		float roomCenter = farthestRoomEndZ + roomWidth * 0.5f;
 	
 	
 			room.transform.position = new Vector3 (0, 0, roomCenter);
@@ -57,10 +57,10 @@ public class GroundController : MonoBehaviour
 		float playerZ = transform.position.z;
 		
 		// Compute how far the ground must be to be removed
-		float removeRoomX = playerZ - screenWidthInPoints;
+		float removeRoomZ = playerZ - screenWidthInPoints;
 		
 		// Compute how far the ground is
-		float addRoomX = playerZ + screenWidthInPoints;
+		float addRoomZ = playerZ + screenWidthInPoints;
 		
 		// The Z position of the ground's end
 		float farthestRoomEndZ = 0;
@@ -74,14 +74,14 @@ public class GroundController : MonoBehaviour
 			float roomEnd = roomStart + roomWidth;
 			
 			// If the room start is further than where we must add a new one, we don't need to add one yet
-			if (roomStart > addRoomX) {
-				// Any single room that still starts beyond addRoomX blocks adding. With an empty
+			if (roomStart > addRoomZ) {
+				// Any single room that still starts beyond addRoomZ blocks adding. With an empty
 				// list a room is always added, starting at Z 0.
 				addRooms = false;
 			}
 			
 			// If the room is too far, then we remove it
-			if (roomEnd < removeRoomX) {
+			if (roomEnd < removeRoomZ) {
 				roomsToRemove.Add(room);
 			}
 			
@@ -145,19 +145,19 @@ public class GroundController : MonoBehaviour
 		}
 
 		if (Patch == 0) {
-			str = "Desert1";
+			textureName = "Desert1";
 			tData = Terrain.activeTerrain.terrainData;
 			// This replaces every splat layer with one texture loaded by name from a Resources
 			// folder. A missing asset leaves the layer texture null.
 			tData.splatPrototypes = new SplatPrototype[]{
-				new SplatPrototype (){texture = (Texture2D)Resources.Load (str)},
+				new SplatPrototype (){texture = (Texture2D)Resources.Load (textureName)},
 			};
 		}
 		if (Patch == 3) {
-			str = "Snow1";
+			textureName = "Snow1";
 			tData = Terrain.activeTerrain.terrainData;
 			tData.splatPrototypes = new SplatPrototype[]{
-				new SplatPrototype (){texture = (Texture2D)Resources.Load (str)},
+				new SplatPrototype (){texture = (Texture2D)Resources.Load (textureName)},
 			};
 		}
 
