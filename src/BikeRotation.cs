@@ -17,22 +17,22 @@ public class BikeRotation : MonoBehaviour
 
     void FixedUpdate()
     {
-        float h1 = Input.acceleration.x;
+        float tilt = Input.acceleration.x;
         // Tilt past 0.5 either way is nudged slightly toward full lock; at a 0.02 step,
         // Time.deltaTime / 10 is only 0.002.
-        if(h1 <-0.5f && h1 <0f)
+        if(tilt <-0.5f && tilt <0f)
         {
-            h1 = Mathf.Lerp(h1, -1, Time.deltaTime / 10f);
+            tilt = Mathf.Lerp(tilt, -1, Time.deltaTime / 10f);
         }
-        else if( h1 >0.5f)
+        else if( tilt >0.5f)
         {
-            h1 = Mathf.Lerp(h1, 1, Time.deltaTime / 10f);
+            tilt = Mathf.Lerp(tilt, 1, Time.deltaTime / 10f);
         }
       
 
 
 
-        float angle = h1 * 2f;
+        float angle = tilt * 2f;
 
         // Steering is tilt times 80 degrees, e.g. tilt 0.5 gives 40 degrees.
         wheel.steerAngle = angle * 40f;

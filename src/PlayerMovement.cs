@@ -10,7 +10,7 @@ public class PlayerMovement : MonoBehaviour
 {
     public float speed = 80f;
     public float gravity = 20f;
-    float count;
+    float forwardSpeed;
     public static float NearMiss, distCoin, ScrCoin, speedCoin;
     public GameObject die;
     float HighDist, HighScore;
@@ -394,13 +394,13 @@ public class PlayerMovement : MonoBehaviour
 				
 
 				
-                // count is the forward speed. It rises 0.05 per step up to speed, so 0 to 80 takes
-                // 1600 steps, or 32 s at 50 steps per second.
-                if (count <= speed)
-	                count += 0.05f;
+                // forwardSpeed rises 0.05 per step up to speed, so 0 to 80 takes 1600 steps, or 32 s at
+                // 50 steps per second.
+                if (forwardSpeed <= speed)
+	                forwardSpeed += 0.05f;
 
                 else
-	                count = speed;
+	                forwardSpeed = speed;
                 
             }
 
@@ -411,12 +411,12 @@ public class PlayerMovement : MonoBehaviour
                 RightHand.SetBool("IsAccelerate", false);
                
 
-                // Braking drops count by 0.5 per step to a floor of 0.15.
-                if (count > BrakeSpeed)
-	                count -= 0.5f;
+                // Braking drops forwardSpeed by 0.5 per step to a floor of 0.15.
+                if (forwardSpeed > BrakeSpeed)
+	                forwardSpeed -= 0.5f;
 
                 else
-	                count = BrakeSpeed;
+	                forwardSpeed = BrakeSpeed;
                 
             }
 
@@ -429,43 +429,43 @@ public class PlayerMovement : MonoBehaviour
 				RightHand.SetBool ("IsAccelerate", false);
               
               // Coasting eases down to 2. From below 2, e.g. 0.15 after braking, it snaps up to 2.
-              if (count > NormalSpeed)
-                    count -= 0.08f;
+              if (forwardSpeed > NormalSpeed)
+                    forwardSpeed -= 0.08f;
 
                 else
-                    count = NormalSpeed;
+                    forwardSpeed = NormalSpeed;
                 
             }
 
-	float accelZ = Input.acceleration.x;
+	float accelX = Input.acceleration.x;
 
 
 	// Tilt past ±0.5 is eased toward ±1 by a small fraction of the gap each step.
-	if (accelZ < -0.5f && accelZ < 0f)
+	if (accelX < -0.5f && accelX < 0f)
 	{
-		accelZ = Mathf.Lerp(accelZ, -1f, Time.deltaTime / 6f);
+		accelX = Mathf.Lerp(accelX, -1f, Time.deltaTime / 6f);
 	}
-	else if (accelZ > 0.5f)
+	else if (accelX > 0.5f)
 	{
-		accelZ = Mathf.Lerp(accelZ, 1f, Time.deltaTime / 6f);
-	}
-
-	float k = Input.GetAxis ("Horizontal");
-
-	if (k < -0.5f && k < 0f)
-	{
-		k = Mathf.Lerp(k, -1f, Time.deltaTime / 6f);
-	}
-	else if (k > 0.5f)
-	{
-		k = Mathf.Lerp(k, 1f, Time.deltaTime / 6f);
+		accelX = Mathf.Lerp(accelX, 1f, Time.deltaTime / 6f);
 	}
 
-	float moveVertical = accelZ * 5f;
+	float horizontal = Input.GetAxis ("Horizontal");
 
-	// Side speed grows with forward speed. Tilt 0.5 at count 80 gives x 20 and z 80, doubled below
-	// to (40, 0, 160).
-	Vector3 movement = new Vector3 (moveVertical*count/10, 0f, count);
+	if (horizontal < -0.5f && horizontal < 0f)
+	{
+		horizontal = Mathf.Lerp(horizontal, -1f, Time.deltaTime / 6f);
+	}
+	else if (horizontal > 0.5f)
+	{
+		horizontal = Mathf.Lerp(horizontal, 1f, Time.deltaTime / 6f);
+	}
+
+	float moveHorizontal = accelX * 5f;
+
+	// Side speed grows with forward speed. Tilt 0.5 at forwardSpeed 80 gives x 20 and z 80, doubled
+	// below to (40, 0, 160).
+	Vector3 movement = new Vector3 (moveHorizontal*forwardSpeed/10, 0f, forwardSpeed);
 
 	rigid.velocity = movement*2;
 
