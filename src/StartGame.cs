@@ -102,7 +102,6 @@ public class StartGame : MonoBehaviour {
 
 		}
 		nocoins.SetActive (false);
-		int bbb=PlayerPrefs.GetInt ("coins");
 		// Any stored value of 1 or more counts as bought, as written by JapanUnlock and
 		// BeachUnlockbtn.
 		if (PlayerPrefs.GetInt("unlock") >= 1)
