@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The menu's jobs, pressed as a player presses them.
+// The menu's buttons, pressed as a player presses them.
 public class MenuTests
 {
 	static StartGame Menu { get { return StartGame.sg; } }
@@ -12,7 +12,7 @@ public class MenuTests
 		return panel.transform.GetChild (i).GetComponent<Button> ().interactable;
 	}
 
-	// Job 1: saved coins, unlocked levels and bought environments shown; mute buttons follow the volume.
+	// Saved coins, unlocked levels and bought environments shown; mute buttons follow the volume.
 	[Fact]
 	public void MenuOpensOnSavedProgress ()
 	{
@@ -45,7 +45,7 @@ public class MenuTests
 		Assert.Equal ("5", Menu.coins.text);
 	}
 
-	// Job 2: the garage opens after 1.3 s the first time, browses, selects and goes back.
+	// The garage opens after 1.3 s the first time, browses, selects and goes back.
 	[Fact]
 	public void GarageBrowsesSelectsAndGoesBack ()
 	{
@@ -94,7 +94,7 @@ public class MenuTests
 		Assert.True (Menu.cars [1].activeSelf && !Menu.cars [2].activeSelf && !Menu.cars [0].activeSelf);
 	}
 
-	// Job 3: the modes store their name and open their level panel; back goes back.
+	// The modes store their name and open their level panel; back goes back.
 	[Fact]
 	public void ModesOpenTheirLevelsAndGoBack ()
 	{
@@ -125,7 +125,7 @@ public class MenuTests
 		Assert.Equal (3, Application.loadedLevel);
 	}
 
-	// Job 4: the environment and level are stored, the loading screen runs, and Stage1 loads after 3.5 s.
+	// The environment and level are stored, the loading screen runs, and Stage1 loads after 3.5 s.
 	[Fact]
 	public void LevelStartShowsLoadingThenLoadsStage1 ()
 	{
@@ -169,7 +169,7 @@ public class MenuTests
 		Assert.True (anim.light1.activeSelf && anim.light2.activeSelf);
 	}
 
-	// Job 5: unlocks spend their price and hide the lock.
+	// Unlocks spend their price and hide the lock.
 	[Fact]
 	public void UnlocksSpendCoinsAndHideTheLock ()
 	{
@@ -196,7 +196,7 @@ public class MenuTests
 		Assert.False (Menu.nocoins.activeSelf);
 	}
 
-	// Job 6: settings open and close, help toggles, music mutes and unmutes.
+	// Settings open and close, help toggles, music mutes and unmutes.
 	[Fact]
 	public void SettingsHelpAndMusic ()
 	{
@@ -220,7 +220,7 @@ public class MenuTests
 		Assert.True (Menu.enableButton.activeSelf && !Menu.muteButton.activeSelf && Menu.myListener.enabled);
 	}
 
-	// Job 7: the quit panel opens and closes, Yes quits, the links open the store pages.
+	// The quit panel opens and closes, Yes quits, the links open the store pages.
 	[Fact]
 	public void QuitPanelAndLinks ()
 	{

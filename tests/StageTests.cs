@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Stage1's jobs, started from the menu as a player starts them.
+// Stage1, started from the menu as a player starts it.
 public class StageTests
 {
 	static MenuScript Menu { get { return MenuScript.menu; } }
@@ -17,7 +17,7 @@ public class StageTests
 		return c.gameObject.activeInHierarchy;
 	}
 
-	// Job 8: the chosen car, the mission panel holding the game, the level's time, the environment.
+	// The chosen car, the mission panel holding the game, the level's time, the environment.
 	[Fact]
 	public void RunStartsOnTheMissionPanel ()
 	{
@@ -51,7 +51,7 @@ public class StageTests
 		Assert.False (pm.Missionstatus.activeSelf);
 	}
 
-	// Job 9: speed, steering, lean, camera, light and horn.
+	// Speed, steering, lean, camera, light and horn.
 	[Fact]
 	public void DrivingChangesSpeedAndSteers ()
 	{
@@ -88,7 +88,7 @@ public class StageTests
 		Assert.True (pm.hornSound.isPlaying);
 	}
 
-	// Job 10: ground pieces of the environment ahead, none far behind; fuel pickups in fuel mode.
+	// Ground pieces of the environment ahead, none far behind; fuel pickups in fuel mode.
 	[Fact]
 	public void RoadIsAddedAheadAndRemovedBehind ()
 	{
@@ -108,7 +108,7 @@ public class StageTests
 		Assert.All (pickups, p => Assert.Equal ("Fuel", p.tag));
 	}
 
-	// Job 11: cars in the lanes ahead, oncoming ones turned round, moving at 20 a second.
+	// Cars in the lanes ahead, oncoming ones turned round, moving at 20 a second.
 	[Fact]
 	public void TrafficIsPlacedAheadAndMoves ()
 	{
@@ -133,7 +133,7 @@ public class StageTests
 		Assert.Contains (Cars, car => car.transform.position.z > z + 250);
 	}
 
-	// Job 12: each vehicle passed adds 100, each one left behind a near miss and 5 s; the best score is saved.
+	// Each vehicle passed adds 100, each one left behind a near miss and 5 s; the best score is saved.
 	[Fact]
 	public void OvertakesAndNearMissesScore ()
 	{
@@ -157,7 +157,7 @@ public class StageTests
 		Assert.Equal (pm.ScoreToCal, PlayerPrefs.GetFloat ("score"));
 	}
 
-	// Job 13: fuel burns, runs low and red, and an empty tank ends the run.
+	// Fuel burns, runs low and red, and an empty tank ends the run.
 	[Fact]
 	public void FuelBurnsRunsLowAndEndsTheRun ()
 	{
@@ -192,7 +192,7 @@ public class StageTests
 		Assert.InRange (most, 100, 120);
 	}
 
-	// Job 14: the timer counts down, warns at 10 s and ends the run at 0.
+	// The timer counts down, warns at 10 s and ends the run at 0.
 	[Fact]
 	public void TimerWarnsAndEndsTheRun ()
 	{
@@ -213,7 +213,7 @@ public class StageTests
 		Assert.Equal (at, pm.transform.position);
 	}
 
-	// Job 15: the target distance completes the level, saves it, and next opens the menu's level panel.
+	// The target distance completes the level, saves it, and next opens the menu's level panel.
 	[Fact]
 	public void LevelCompleteSavesAndReturnsToLevels ()
 	{
@@ -243,7 +243,7 @@ public class StageTests
 		Assert.Equal (5, PlayerPrefs.GetInt ("levels"));
 	}
 
-	// Job 16: a crash kills the rider, the traffic stops, and after 1 s the game-over screen adds the coins.
+	// A crash kills the rider, the traffic stops, and after 1 s the game-over screen adds the coins.
 	[Fact]
 	public void CrashEndsTheRunAndPaysCoins ()
 	{
@@ -269,7 +269,7 @@ public class StageTests
 		Assert.Equal (1000 + coins, PlayerPrefs.GetInt ("coins"));
 	}
 
-	// Job 17: pause stops the bike and the traffic, resume goes on, restart and main menu load.
+	// Pause stops the bike and the traffic, resume goes on, restart and main menu load.
 	[Fact]
 	public void PauseResumeRestartAndMainMenu ()
 	{
@@ -299,7 +299,7 @@ public class StageTests
 		Assert.Equal (1, Application.loadedLevel);
 	}
 
-	// Job 18: the revive clears the crash and the run goes on, up to the next crash.
+	// The revive clears the crash and the run goes on, up to the next crash.
 	[Fact]
 	public void ReviveResumesTheRun ()
 	{
